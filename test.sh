@@ -1,4 +1,14 @@
 #!/usr/bin/env bash
-# Runs the program as a user does, input closed, and checks that each of its six threads reports.
-n=$(timeout 600 dotnet run --project src/C_ -c Release < /dev/null | grep -cE '^Write Speed: [0-9.E+-]+ MBytes/second$')
-if [ "$n" = 6 ]; then echo "1 passed, 0 failed"; else echo "0 passed, 1 failed ($n of 6 lines)"; exit 1; fi
+# Runs the program as a user does, input closed: each of its six threads must report, and the slowest
+# report must leave out the time spent filling the buffer: the run then outlasts 1 GiB at that speed by
+# 2.5 s or more here, against 1 s when the fill is counted.
+dotnet build src/C_ -c Release -v q > /dev/null || exit 1
+s=$(date +%s.%N)
+out=$(timeout 600 dotnet src/C_/bin/Release/net10.0/zstdiroirotest.dll < /dev/null)
+e=$(date +%s.%N)
+n=$(grep -cE '^Write Speed: [0-9.E+-]+ MBytes/second$' <<< "$out")
+p=0; f=0
+if [ "$n" = 6 ]; then p=$((p+1)); else f=$((f+1)); echo "FAIL: $n of 6 lines"; fi
+if awk -v s="$s" -v e="$e" '/^Write Speed/ { if (!m || $3 < m) m = $3 } END { print "1024 MiB at slowest speed:", 1024 / m, "s; run:", e - s, "s"; exit !(e - s - 1024 / m > 1.75) }' <<< "$out"
+then p=$((p+1)); else f=$((f+1)); echo "FAIL: the reported speed counts the buffer fill"; fi
+echo "$p passed, $f failed"; [ "$f" = 0 ]

@@ -25,7 +25,9 @@ namespace zstdiroirotest
             byte[] buffer = new byte[1024 * 1024 * 1024];
             for (int i = 0; i < 1000; i++)
             {
+                DateTime fillStart = DateTime.Now;
                 new Random().NextBytes(buffer);
+                lastTime += DateTime.Now - fillStart;
                 stream.Write(buffer, 0, buffer.Length);
 
                 cur_total += buffer.Length;
