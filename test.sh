@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
-# Runs the program as a user does, input closed: each of its six threads must report, and the slowest
-# report must leave out the time spent filling the buffer: the run then outlasts 1 GiB at that speed by
-# 2.5 s or more here, against 1 s when the fill is counted.
+# Runs the built program with input closed (not through dotnet run, whose build step would blur the
+# timing): each of its six threads must report, and the slowest report must leave out the time spent
+# filling the buffer: the run then outlasts 1 GiB at that speed by 2.5 s or more here, against 1 s when
+# the fill is counted.
 dotnet build src/C_ -c Release -v q > /dev/null || exit 1
 s=$(date +%s.%N)
 out=$(timeout 600 dotnet src/C_/bin/Release/net10.0/zstdiroirotest.dll < /dev/null)
