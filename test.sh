@@ -3,9 +3,9 @@
 # timing): each of its six threads must report, and the slowest report must leave out the time spent
 # filling the buffer: the run then outlasts 1 GiB at that speed by 2.5 s or more here, against 1 s when
 # the fill is counted.
-dotnet build src/C_ -c Release -v q > /dev/null || exit 1
+dotnet build src/zstdiroirotest -c Release -v q > /dev/null || exit 1
 s=$(date +%s.%N)
-out=$(timeout 600 dotnet src/C_/bin/Release/net10.0/zstdiroirotest.dll < /dev/null)
+out=$(timeout 600 dotnet src/zstdiroirotest/bin/Release/net10.0/zstdiroirotest.dll < /dev/null)
 e=$(date +%s.%N)
 n=$(grep -cE '^Write Speed: [0-9.E+-]+ MBytes/second$' <<< "$out")
 p=0; f=0
